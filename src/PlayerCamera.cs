@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PlayerCamera : MonoBehaviour
+{
+    public static PlayerCamera me;
+
+    void Awake()
+    {
+        me = this;
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SettingUI : MonoBehaviour
+{
+    public GameObject Btn_Max;
+}
