@@ -49,9 +49,9 @@ namespace UnityEngine
             loading = true;
             Scenes[scene]();
             loading = false;
+            Say("scene: " + scene);
             foreach (GameObject g in objects.Skip(first).Where(g => g.activeInHierarchy).ToList())
                 foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>()) b.Wake();
-            Say("scene: " + scene);
         }
 
         public static void Frame()
@@ -129,7 +129,7 @@ namespace UnityEngine
         {
             T c = new T { gameObject = this };
             components.Add(c);
-            if (!Engine.loading && activeInHierarchy) (c as MonoBehaviour)?.Wake();
+            if (c is MonoBehaviour b && !Engine.loading && activeInHierarchy) b.Wake();
             return c;
         }
 
@@ -301,7 +301,12 @@ namespace UnityEngine
     {
         public static int width => Engine.width;
         public static int height => Engine.height;
-        public static void SetResolution(int width, int height, bool fullscreen) { Engine.width = width; Engine.height = height; }
+        public static void SetResolution(int width, int height, bool fullscreen) 
+        {
+            Engine.width = width;
+            Engine.height = height;
+            Engine.Say("resolution: " + width + "x" + height);
+        }
     }
 
     public static class Input
