@@ -132,6 +132,10 @@ public class LorvivioNativeCallBack: MonoBehaviour {
 	}
 	
 	public void OnPayFinish(string status){
+		if (status == "true")
+			StartUp.Me.ProcessPurchase ();
+		else
+			StartUp.Me.OnPurchaseFailed ();
 	}
 	public void OnRepairPayFinish(string pid){
 	}

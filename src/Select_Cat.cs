@@ -130,6 +130,10 @@ public class Select_Cat : MonoBehaviour
         SoundManager.Me.StopBgmFade(1.87f);
         CanChange = false;
         anim.SetTrigger("jump");
+        if (levelItem[Singleton<DataPool>.me.currentLevelId] != null)
+        {
+            levelItem[Singleton<DataPool>.me.currentLevelId].Enter();
+        }
         Invoke("EnterGame",2.45f);
         Invoke("Hide",1.87f);
         Invoke("JumpSound",1.2f);
@@ -201,6 +205,7 @@ public class Select_Cat : MonoBehaviour
 
     public void PlaySmoke()
     {
+        smoke.GetComponent<ParticleSystem>().Play();
     }
 
     public void HideSmoke()

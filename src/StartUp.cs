@@ -163,6 +163,10 @@ public class StartUp : MonoBehaviour {
         {
             ScreenDebug("fffff");
         }
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            LorvivioGameSdk.Quit();
+        }
     }
 
     /// <summary>
@@ -332,6 +336,8 @@ public class StartUp : MonoBehaviour {
 
     public void OnPurchaseClicked()
     {
+        UI_BuyLoading.SetActive(true);
+        LorvivioGameSdk.PayMoney(1);
     }
   
     public GameObject UI_SelectLevel;
