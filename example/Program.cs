@@ -83,7 +83,7 @@ public static class Scenes
         debug.AddComponent<Text>();
         s.UI_Debug = debug.AddComponent<DebugUI>();
         ClearUI clear = s.UI_Clear.AddComponent<ClearUI>();
-        clear.Btn_Restart = Make("Btn_Restart", s.UI_Clear);
+        clear.Btn_Restart = Make("Btn_Restart", s.UI_Clear, false);
         clear.Btn_GetBall = Make("Btn_GetBall", s.UI_Clear);
         s.UI_GetBall.AddComponent<Text>();
         s.UI_GetBall.AddComponent<GetBallUI>();
