@@ -205,7 +205,9 @@ namespace UnityEngine
             MethodInfo m = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (m == null) return false;
             ParameterInfo[] p = m.GetParameters();
-            m.Invoke(this, p.Length == 0 ? null : new[] { Convert.ChangeType(value, p[0].ParameterType) });
+            // As in Unity, a script's exception is printed and the frame goes on.
+            try { m.Invoke(this, p.Length == 0 ? null : new[] { Convert.ChangeType(value, p[0].ParameterType) }); }
+            catch (TargetInvocationException e) { Engine.Say("error: " + e.InnerException); }
             return true;
         }
 

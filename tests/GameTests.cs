@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test starts a fresh world from the startup scene that example/ builds, and plays typed lines.
-public class GameTests
+public class GameTests : System.IDisposable
 {
     List<string> log = new List<string>();
 
@@ -15,6 +15,11 @@ public class GameTests
     {
         Engine.Out = log.Add;
         Scenes.Open();
+    }
+
+    public void Dispose()
+    {
+        Assert.DoesNotContain(log, l => l.StartsWith("error"));
     }
 
     void Play(params string[] lines)
@@ -303,7 +308,6 @@ public class GameTests
         Assert.Contains("java: LorvivioSdk.onMoreGame()", log);
         Assert.Contains("java: LorvivioSdk.repairPay()", log);
         Assert.Contains("java: LorvivioSdk.onRewardCode(" + SystemInfo.deviceUniqueIdentifier + ", c)", log);
-        Assert.DoesNotContain(log, l => l.StartsWith("error"));
     }
 
     [Fact]
