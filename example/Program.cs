@@ -29,8 +29,7 @@ public static class Scenes
         Engine.Scenes.Add("chose_test", SelectScene);
         for (int i = 0; i < Singleton<DataPool>.me.LevelCount; i++)
         {
-            int id = i;
-            Engine.Scenes.Add("s" + id, () => LevelScene(id));
+            Engine.Scenes.Add("s" + i, LevelScene);
         }
         Engine.Open("startup");
     }
@@ -130,7 +129,7 @@ public static class Scenes
         Make("Main Camera").AddComponent<Camera>();
     }
 
-    static void LevelScene(int id)
+    static void LevelScene()
     {
         Make("Player").AddComponent<Player>();
         GameObject camera = Make("PlayerCamera");
