@@ -276,7 +276,8 @@ public class StartUp : MonoBehaviour {
     }
 
     /// <summary>
-    /// Players marked IsMaxLife see no ads; all ad entry points return early for them.
+    /// Players marked IsMaxLife see no ads; all ad entry points return early for them. HideBanner
+    /// still closes a banner shown before the purchase.
     /// </summary>
     public void ShowBanner()
     {
@@ -286,8 +287,6 @@ public class StartUp : MonoBehaviour {
     }
     public void HideBanner()
     {
-        if (Singleton<DataPool>.me.IsMaxLife)
-            return;
         LorvivioGameSdk.HideBannerAd(100000001);
     }
     public void ShowChaping()

@@ -197,7 +197,7 @@ public class GameTests : System.IDisposable
         Assert.Contains("log: OnInsertAdClose", log);
         log.Clear();
         Data.IsMaxLife = true;
-        Play("send StartUp ShowBanner", "send StartUp HideBanner", "send StartUp ShowChaping", "send StartUp ShowVideoForTenLife");
+        Play("send StartUp ShowBanner", "send StartUp ShowChaping", "send StartUp ShowVideoForTenLife");
         Assert.DoesNotContain(log, l => l.StartsWith("java"));
     }
 
@@ -217,12 +217,13 @@ public class GameTests : System.IDisposable
     public void PaidPurchaseGivesMaxLife()
     {
         LorvivioSdk.paid = true;
-        Play("wait 0.1", "send StartUp OnPurchaseClicked");
+        Play("wait 0.1", "send StartUp ShowBanner", "send StartUp OnPurchaseClicked");
         Assert.True(Data.IsMaxLife);
         Assert.True(Me.UI_BuyDone.activeSelf);
         Assert.False(Me.UI_Setting.GetComponent<SettingUI>().Btn_Max.activeSelf);
-        Play("send StartUp HideUI_BuyDone");
+        Play("send StartUp HideUI_BuyDone", "send StartUp HideBanner");
         Assert.False(Me.UI_BuyDone.activeSelf);
+        Assert.Contains("java: LorvivioSdk.closeBannerAd(100000001)", log);
     }
 
     [Fact]
