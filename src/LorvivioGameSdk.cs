@@ -145,9 +145,14 @@ public class LorvivioGameSdk
 				keyValue[1]=new AndroidJavaObject("java.lang.Double",pair.Value+"");
 			}
 	
-			AndroidJNI.CallObjectMethod(javaObj.GetRawObject(), PutMethod,AndroidJNIHelper.CreateJNIArgArray(keyValue));
+			jvalue[] args=AndroidJNIHelper.CreateJNIArgArray(keyValue);
+			AndroidJNI.CallObjectMethod(javaObj.GetRawObject(), PutMethod,args);
+			AndroidJNIHelper.DeleteJNIArgArray(keyValue,args);
+			((AndroidJavaObject)keyValue[0]).Dispose();
+			((AndroidJavaObject)keyValue[1]).Dispose();
 		}
 		GetTdAgent().CallStatic("onEvent", actionId, javaObj);
+		javaObj.Dispose();
 	}
 
 	/// <summary>

@@ -14,7 +14,7 @@ namespace UnityEngine
 #pragma warning disable CS8981
     public struct jvalue { public IntPtr l; }
 
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         internal Type type;
         internal object obj;
@@ -41,6 +41,7 @@ namespace UnityEngine
 
         public IntPtr GetRawClass() => Java.Handle(type);
         public IntPtr GetRawObject() => Java.Handle(obj);
+        public void Dispose() { obj = null; }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
@@ -55,6 +56,7 @@ namespace UnityEngine
 
         public static jvalue[] CreateJNIArgArray(object[] args) =>
             Java.Args(args).Select(a => new jvalue { l = Java.Handle(a) }).ToArray();
+        public static void DeleteJNIArgArray(object[] args, jvalue[] jniArgs) { }
     }
 
     public static class AndroidJNI
