@@ -67,10 +67,10 @@ public class StartUp : MonoBehaviour {
         // becomes 750x1334.
         if (Screen.height>1334)
         {
-            float a = Screen.width*1334/ Screen.height;
-            ScreenWidth = a;
+            float width = Screen.width*1334/ Screen.height;
+            ScreenWidth = width;
             ScreenHeight = 1334;
-            Screen.SetResolution((int)a,1334,true);
+            Screen.SetResolution((int)width,1334,true);
             
         }
         Is_UI_TutorialShow = true;
@@ -137,7 +137,7 @@ public class StartUp : MonoBehaviour {
     public void CallBack_EnterLevelAd()
     {
         Me.ScreenDebug("CallBack_EnterLevelAd");
-        UI_UnLock.gameObject.GetComponent<UnLockUI>().AdUnlockCallBack();
+        UI_UnLock.GetComponent<UnLockUI>().AdUnlockCallBack();
     }
 
     public void CallBack_GetMaxBall()

@@ -109,7 +109,6 @@ namespace UnityEngine
         internal bool kept;
         public bool activeSelf { get; private set; } = true;
         public Transform transform { get; }
-        public GameObject gameObject => this;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name)
