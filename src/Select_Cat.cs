@@ -75,8 +75,7 @@ public class Select_Cat : MonoBehaviour
         // Levels 0 to 8 use their own index as the music clip; later levels map through GetBGMID.
         if (Singleton<DataPool>.me.currentLevelId > 8)
         {
-            int BGMID = Singleton<DataPool>.me.GetBGMID(Singleton<DataPool>.me.currentLevelId);
-            StartUp.Me.PlayerBgm(BGMID);
+            StartUp.Me.PlayerBgm(Singleton<DataPool>.me.GetBGMID(Singleton<DataPool>.me.currentLevelId));
 
         }
         else
@@ -93,8 +92,7 @@ public class Select_Cat : MonoBehaviour
     /// </summary>
     public void PreLoad()
     {
-        ShaderVariantCollection c1 = Resources.Load<ShaderVariantCollection>("NewShaderVariants");
-        c1.WarmUp();
+        Resources.Load<ShaderVariantCollection>("NewShaderVariants").WarmUp();
         SoundManager.Me.Load("Sound/die");
         SoundManager.Me.Load("Sound/drop");
         SoundManager.Me.Load("Sound/in");
@@ -187,8 +185,7 @@ public class Select_Cat : MonoBehaviour
         }
         if (Singleton<DataPool>.me.currentLevelId > 8)
         {
-            int BGMID = Singleton<DataPool>.me.GetBGMID(Singleton<DataPool>.me.currentLevelId);
-            StartUp.Me.PlayerBgm(BGMID);
+            StartUp.Me.PlayerBgm(Singleton<DataPool>.me.GetBGMID(Singleton<DataPool>.me.currentLevelId));
         }
         else
         {
@@ -232,8 +229,7 @@ public class Select_Cat : MonoBehaviour
         }
         if (Singleton<DataPool>.me.currentLevelId > 8)
         {
-            int BGMID = Singleton<DataPool>.me.GetBGMID(Singleton<DataPool>.me.currentLevelId);
-            StartUp.Me.PlayerBgm(BGMID);
+            StartUp.Me.PlayerBgm(Singleton<DataPool>.me.GetBGMID(Singleton<DataPool>.me.currentLevelId));
 
         }
         else
