@@ -130,8 +130,7 @@ public class LorvivioGameSdk
 			GetTdAgent().CallStatic("onEvent", actionId, null);
 			return;
 		}
-		int size=parameters.Count;
-		AndroidJavaObject javaObj=new AndroidJavaObject("java.util.HashMap",size);
+		AndroidJavaObject javaObj=new AndroidJavaObject("java.util.HashMap",parameters.Count);
 		// The put method ID is looked up once and reused for every pair.
 		IntPtr PutMethod=AndroidJNIHelper.GetMethodID(javaObj.GetRawClass(), "put","(Ljava/lang/Object;Ljava/lang/Object;)Ljava/lang/Object;");
 		object[] keyValue=new object[2];
