@@ -276,7 +276,7 @@ public class StartUp : MonoBehaviour {
     }
 
     /// <summary>
-    /// Players marked IsMaxLife see no ads; all ad entry points return early for them. HideBanner
+    /// Players marked IsMaxLife see no ads; the show calls return early for them. HideBanner
     /// still closes a banner shown before the purchase.
     /// </summary>
     public void ShowBanner()
